@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CounterScript : MonoBehaviour {
+
+	private static Text currentText;
+	/// <summary>
+	/// Static, so one count is shared by every instance and kept across scene loads.
+	/// </summary>
+	private static int count = 0;
+
+	// Use this for initialization
+	void Start () {
+
+	}
+
+	public static void AddToCount()
+	{
+		count++;
+	}
+}

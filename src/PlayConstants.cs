@@ -1,0 +1,6 @@
+/// <summary>
+/// Leaderboard id; constants holds the same string, so change both together.
+/// </summary>
+public static class PlayConstants {
+	public const string leaderboard_leaderboard = "YOUR_LEADERBOARD_ID";
+}

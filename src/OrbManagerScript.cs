@@ -49,7 +49,7 @@ public class OrbManagerScript : MonoBehaviour
         }
 
         spawnTimer++;
-        // Exact match works because the timer restarts at 0 and the interval is at least 50.
+        // Exact match works because the timer restarts at 0 at every spawn and the interval is at least 50.
         if(spawnTimer == randomSpawnInterval)
         {
             //do the spawning
@@ -61,6 +61,7 @@ public class OrbManagerScript : MonoBehaviour
         if(ForceSpawn)
         {
             SpawnOrb();
+            spawnTimer = 0;
             ForceSpawn = false;
         }
     }
@@ -86,6 +87,7 @@ public class OrbManagerScript : MonoBehaviour
         newOrb.transform.localScale = Vector3.one;
 
         OrbScript orbScript = newOrb.GetComponent<OrbScript>();
+        Orbs.Add(orbScript);
 
         // Set before the orb's Start runs, so Start can place it at this anchored position.
         orbScript.SpawnPos = new Vector3(SpawnPoints[spawnPointChoice].x*multiplier, SpawnPoints[spawnPointChoice].y*multiplier);

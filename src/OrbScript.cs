@@ -93,5 +93,6 @@ public class OrbScript : MonoBehaviour
 
     public void DebugInfo(Vector2 spawnPoint)
     {
+        Debug.Log("Orb spawned at " + spawnPoint);
     }
 }

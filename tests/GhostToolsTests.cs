@@ -77,16 +77,31 @@ public class GhostToolsTests : IDisposable
     {
         scene.OrbManager.ForceSpawn = true;
         Step();
-        var orb = GameObject.Find("Orb(Clone)").GetComponent<OrbScript>();
+        var orb = Assert.Single(scene.OrbManager.Orbs);
         Assert.Same(scene.Radar.transform, orb.transform.parent);
         Assert.True(orb.GetComponent<Image>().enabled);
         Assert.Equal(1, orb.GetComponent<Image>().color.a);
-        Assert.Contains(scene.OrbManager.SpawnPoints, p => Vector2.Distance(orb.RectPos.anchoredPosition, new Vector2(p.x * 2.04f, p.y * 2.04f)) < 6);
+        var point = scene.OrbManager.SpawnPoints.Single(p => Vector2.Distance(orb.RectPos.anchoredPosition, new Vector2(p.x * 2.04f, p.y * 2.04f)) < 6);
+        Assert.Contains("Orb spawned at " + point, output.ToString());
         orb.RectPos.anchoredPosition = new Vector2(0, -460);
         Step();
+        Assert.Empty(scene.OrbManager.Orbs);
         Assert.Null(GameObject.Find("Orb(Clone)"));
         Engine.Run(40);
-        Assert.NotNull(GameObject.Find("Orb(Clone)"));
+        Assert.NotEmpty(scene.OrbManager.Orbs);
+    }
+
+    [Fact]
+    public void TimedSpawnsGoOnAfterSpawnsForcedLateInAnInterval()
+    {
+        for (int i = 0; i < 20; i++)
+        {
+            scene.OrbManager.ForceSpawn = true;
+            Engine.Run(20);
+        }
+        var spawned = Count("Orb spawned at");
+        Engine.Run(40);
+        Assert.True(Count("Orb spawned at") > spawned);
     }
 
     [Fact]

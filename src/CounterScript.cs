@@ -11,11 +11,13 @@ public class CounterScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-
+		currentText = GetComponent<Text>();
+		currentText.text = count.ToString();
 	}
 
 	public static void AddToCount()
 	{
 		count++;
+		currentText.text = count.ToString();
 	}
 }

@@ -105,6 +105,19 @@ public class GhostToolsTests : IDisposable
     }
 
     [Fact]
+    public void CounterShowsTheOrbsSpawned()
+    {
+        Step();
+        var before = int.Parse(Text("Counter"));
+        scene.OrbManager.ForceSpawn = true;
+        Step();
+        scene.OrbManager.ForceSpawn = true;
+        Step();
+        // The count is static, kept across scenes: other tests' orbs come before these.
+        Assert.Equal((before + 2).ToString(), Text("Counter"));
+    }
+
+    [Fact]
     public void WordBoxPlaysAClipThenShowsAWordAndMovesOlderWordsDown()
     {
         var words = File.ReadAllLines(wordsFile);

@@ -19,6 +19,7 @@ public class RateAppScript : MonoBehaviour {
 
 	void Awake()
 	{
+		rAS = this;
 		//if player has seen this prompt before dont show it
 		if (PlayerPrefs.GetInt("hasSeenRateCanvas") == 1) 
 		{

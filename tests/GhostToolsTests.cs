@@ -157,7 +157,7 @@ public class GhostToolsTests : IDisposable
         Assert.False(scene.RateCanvas.activeSelf);
         Engine.Run(2);
         Assert.True(scene.RateCanvas.activeSelf);
-        scene.Rate.HideRateCanvas();
+        RateAppScript.rAS.HideRateCanvas();
         Engine.Run(10);
         Assert.False(scene.RateCanvas.activeSelf);
         var laterRun = new GhostScene(wordsFile);

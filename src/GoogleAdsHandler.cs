@@ -155,15 +155,15 @@ public class GoogleAdsHandler : MonoBehaviour
 		print ("HandleInterstitialLoaded event received.");
     }
     /// <summary>
-    /// Interstitial failure: request again after 30 s and call ShowInterstitialNow after 60 s. That
-    /// call starts its own 120 to 359 s chain alongside the one already running.
+    /// Interstitial failure: request again after 30 s and try once to show it after 60 s; the one
+    /// 120 to 359 s chain that Start began keeps running.
     /// </summary>
     public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
 
         print("HandleInterstitialFailedToLoad event received with message: " + args.Message);
         Invoke("NewInterstitial", 30f);
-        Invoke("ShowInterstitialNow", 60f);
+        Invoke("ShowInterstitial", 60f);
 
     }
     public void HandleInterstitialOpened(object sender, System.EventArgs args)

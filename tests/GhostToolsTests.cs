@@ -202,6 +202,27 @@ public class GhostToolsTests : IDisposable
     }
 
     [Fact]
+    public void AFailedInterstitialLoadIsShownOnceAfter60sAndStartsNoChainOfTries()
+    {
+        AdNetwork.NoFill = true;
+        Engine.Run(20);
+        AdNetwork.NoFill = false;
+        Engine.Run(39.9f);
+        Assert.Equal(1, Count("Interstitial ad shows"));
+        Engine.Run(0.3f);
+        Assert.Equal(2, Count("Interstitial ad shows"));
+        Assert.Equal(1, Count("attempting to show interstitial"));
+
+        AdNetwork.NoFill = true;
+        int tries = Count("Interstitial is not ready yet."), failures = Count("HandleInterstitialFailedToLoad");
+        Engine.Run(3600);
+        tries = Count("Interstitial is not ready yet.") - tries;
+        failures = Count("HandleInterstitialFailedToLoad") - failures;
+        // One chain tries at most every 120 s; each failure adds one try 60 s later.
+        Assert.InRange(tries, failures - 2, 3600 / 120 + 1 + failures);
+    }
+
+    [Fact]
     public void EscapeQuitsTheApp()
     {
         Engine.Run(1);

@@ -50,11 +50,11 @@ public class CompassSpin : MonoBehaviour
 		}
 	
 		//Smooth it out
-		if (rectTrans.localRotation.z > 350 && heading < 10)
+		if (rectTrans.localRotation.eulerAngles.z > 350 && newHeading < 10)
 		{
 			heading = newHeading;
 		}
-		else if (rectTrans.localRotation.z < 10 && heading > 350) 
+		else if (rectTrans.localRotation.eulerAngles.z < 10 && newHeading > 350) 
 		{
 			heading = newHeading;
 		}
@@ -63,6 +63,6 @@ public class CompassSpin : MonoBehaviour
 			heading = Mathf.SmoothDamp (heading, newHeading, ref zVelocity, 0.5f);
 		}
 		
-		rectTrans.localRotation = Quaternion.Euler(rectTrans.localRotation.x, rectTrans.localRotation.y, heading);
+		rectTrans.localRotation = Quaternion.Euler(rectTrans.localRotation.eulerAngles.x, rectTrans.localRotation.eulerAngles.y, heading);
 		}
 }

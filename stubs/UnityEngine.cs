@@ -215,6 +215,21 @@ namespace UnityEngine
                 w = (float)(cy * cx * cz + sy * sx * sz),
             };
         }
+
+        /// <summary>
+        /// The x, y and z angles, each 0 to 360 degrees, that Euler turns into this rotation.
+        /// </summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                double d = 180 / Math.PI;
+                float Degrees(double radians) => (float)((radians * d % 360 + 360) % 360);
+                return new Vector3(Degrees(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))),
+                    Degrees(Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))),
+                    Degrees(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
+            }
+        }
     }
 
     public struct Color

@@ -70,6 +70,13 @@ public class GhostToolsTests : IDisposable
         Compass.SetDeviceHeading(90, 0);
         Engine.Run(5);
         Assert.InRange(Angle(), 89.5, 90.5);
+        // Across north the needle takes the short way, never the long way round by south.
+        Compass.SetDeviceHeading(5, 0);
+        Engine.Run(5);
+        Compass.SetDeviceHeading(355, 0);
+        for (int i = 0; i < 20; i++, Engine.Run(0.1f))
+            Assert.True(Angle() < 10 || Angle() > 350);
+        Assert.InRange(Angle(), 354.5, 355.5);
     }
 
     [Fact]

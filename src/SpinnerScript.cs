@@ -8,7 +8,7 @@ public class SpinnerScript : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        currentRot = transform.rotation.z;
+        currentRot = transform.rotation.eulerAngles.z;
 
     }
 	
@@ -28,6 +28,6 @@ public class SpinnerScript : MonoBehaviour
             currentRot = currentRot + 360;
         }
 
-        transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, currentRot));
+        transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, currentRot));
 	}
 }

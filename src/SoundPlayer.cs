@@ -28,7 +28,7 @@ public class SoundPlayer : MonoBehaviour {
         newSound.GetComponent<AudioSource>().Play();
 
         //DESTROY SOUND AFTER ITS LENGTH
-        Invoke("DestroyGO", newSound.GetComponent<AudioSource>().clip.length+1f);
+        Destroy(newSound, newSound.GetComponent<AudioSource>().clip.length+1f);
 
     }
 

@@ -39,6 +39,11 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Takes a GameObject out of the scene at the end of the frame t seconds of game time later.
+        /// </summary>
+        public static void Destroy(Object obj, float t) => Engine.DestroyLater((GameObject)obj, t);
+
+        /// <summary>
         /// There are no scene loads here, so everything stays.
         /// </summary>
         public static void DontDestroyOnLoad(Object target) { }
@@ -377,6 +382,7 @@ namespace UnityEngine
         public const float FrameStep = 1f / 60, FixedStep = 0.02f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<(double due, MonoBehaviour target, string method)> invokes = new List<(double, MonoBehaviour, string)>();
+        static readonly List<(double due, GameObject target)> destroys = new List<(double, GameObject)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static double time, fixedTime;
         internal static bool inFixedUpdate;
@@ -390,6 +396,7 @@ namespace UnityEngine
         {
             objects.Clear();
             invokes.Clear();
+            destroys.Clear();
             Input.held.Clear();
             Compass.SetDeviceHeading(0, 0);
             Screen.sleepTimeout = 0;
@@ -425,6 +432,9 @@ namespace UnityEngine
                 if (!call.target.gameObject.destroyed)
                     Call(call.target, call.method);
             }
+            foreach (var due in destroys.Where(d => d.due <= time))
+                due.target.destroyed = true;
+            destroys.RemoveAll(d => d.due <= time);
             Input.held.Clear();
             objects.RemoveAll(o => o.destroyed);
         }
@@ -473,5 +483,7 @@ namespace UnityEngine
         }
 
         internal static void Schedule(MonoBehaviour target, string method, float delay) => invokes.Add((time + delay, target, method));
+
+        internal static void DestroyLater(GameObject target, float delay) => destroys.Add((time + delay, target));
     }
 }

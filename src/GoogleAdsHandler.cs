@@ -75,6 +75,12 @@ public class GoogleAdsHandler : MonoBehaviour
     {
         string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
 
+        // Release the banner that failed before creating a new one.
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
+
         // Create a smart banner at the bottom of the screen.
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
@@ -92,6 +98,12 @@ public class GoogleAdsHandler : MonoBehaviour
     private void RequestInterstitial()
     {
         string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+
+        // Release the interstitial that was shown or failed before creating a new one.
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
 
         // Create an interstitial.
         interstitial = new InterstitialAd(adUnitId);

@@ -81,6 +81,16 @@ namespace GoogleMobileAds.Api
             Console.WriteLine($"{kind} ad shows ({adUnitId})");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>
+        /// Releases the ad: it shows no more and calls no handler.
+        /// </summary>
+        public void Destroy()
+        {
+            loaded = false;
+            OnAdLoaded = OnAdOpening = null;
+            OnAdFailedToLoad = null;
+        }
     }
 
     public class BannerView : Ad

@@ -41,8 +41,8 @@ public class GoogleAdsHandler : MonoBehaviour
         ShowInterstitial();
 
         // Integer Random.Range excludes the max, so the next try comes 120 to 359 seconds later.
-        int newInverval = Random.Range(120, 360);
-        Invoke("ShowInterstitialNow", newInverval);
+        int newInterval = Random.Range(120, 360);
+        Invoke("ShowInterstitialNow", newInterval);
     }
 
     private void ShowInterstitial()

@@ -18,7 +18,7 @@ public class SoundPlayer : MonoBehaviour {
         random = UnityEngine.Random.Range(0, Sounds.Length);
 
         //INSTANTIATE NEW SOUND
-        newSound = Instantiate(SoundPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        newSound = Instantiate(SoundPrefab, Vector3.zero, Quaternion.identity);
 
         //CHANGE SOUND
         newSound.GetComponent<AudioSource>().clip = Sounds[random];

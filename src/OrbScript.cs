@@ -87,7 +87,7 @@ public class OrbScript : MonoBehaviour
         else if(OrbActive)
         {
             updateCount -= 1;
-        };
+        }
 
     }
 

@@ -18,7 +18,7 @@ public class OrbManagerScript : MonoBehaviour
     public bool ForceSpawn;
     private int spawnTimer;
     private const int baseSpawnInterval = 2000;
-    private int randomSpawnInterval = 2000;
+    private int randomSpawnInterval = baseSpawnInterval;
 
     private GameObject orbParent;
 

@@ -49,19 +49,19 @@ public class BarsScript : MonoBehaviour {
 		if (delaySteps == 0)
 		{
 			//Sets a random value for each bar (min - max)
-			var holder = initialTopPos - (Screen.height/45);
+			var rangeLimit = initialTopPos - (Screen.height/45);
 
 			// Screen.height/45 is integer division: 1920 gives 42, so each top edge lands 0 to 42
 			// px above its starting place.
-			random1 = Random.Range (initialTopPos, holder);
-			random2 = Random.Range (initialTopPos, holder);
-			random3 = Random.Range (initialTopPos, holder);
-			random4 = Random.Range (initialTopPos, holder);
-			random5 = Random.Range (initialTopPos, holder);
-			random6 = Random.Range (initialTopPos, holder);
-			random7 = Random.Range (initialTopPos, holder);
-			random8 = Random.Range (initialTopPos, holder);
-			random9 = Random.Range (initialTopPos, holder);
+			random1 = Random.Range (initialTopPos, rangeLimit);
+			random2 = Random.Range (initialTopPos, rangeLimit);
+			random3 = Random.Range (initialTopPos, rangeLimit);
+			random4 = Random.Range (initialTopPos, rangeLimit);
+			random5 = Random.Range (initialTopPos, rangeLimit);
+			random6 = Random.Range (initialTopPos, rangeLimit);
+			random7 = Random.Range (initialTopPos, rangeLimit);
+			random8 = Random.Range (initialTopPos, rangeLimit);
+			random9 = Random.Range (initialTopPos, rangeLimit);
 
 			//Assigns random (Y) offsetMax (which determines the ammount of pixels that are cropped from the top of the image) to each bar separately
 			rect1.offsetMax = new Vector2(rect1.offsetMax.x,-random1);

@@ -17,7 +17,7 @@ public class CompassSpin : MonoBehaviour
 		Input.compass.enabled = true;
 		ourCompass = new Compass();
 		ourCompass.enabled = true;
-		rectTrans = ImageToRotate.GetComponent< Image >().rectTransform;
+		rectTrans = ImageToRotate.rectTransform;
 
 	}
 	
